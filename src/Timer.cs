@@ -22,8 +22,8 @@ public class Timer : MonoBehaviour {
 	void Update() {
 		timeLeft += Time.deltaTime;
 		min = Mathf.Floor(timeLeft / 60);
-		// Example: 75.4 s shows as 01:15, because the format rounds sec.
-		sec = timeLeft % 60;
+		// Example: 75.9 s shows as 01:15; sec is floored, so it never reads 60.
+		sec = Mathf.Floor(timeLeft % 60);
 		fraction = (timeLeft * 10) % 10;
 		txt.text = string.Format("{0:00}:{1:00}", min, sec);
 	}
