@@ -256,7 +256,7 @@ namespace UnityEngine
 
         static bool Live(Behaviour b)
         {
-            return b.enabled && b.gameObject.activeInHierarchy && !b.destroyed;
+            return b.enabled && b.gameObject.activeInHierarchy;
         }
 
         /// <summary>Awake (once) and OnEnable for each behaviour that has become active and enabled.</summary>
@@ -319,7 +319,7 @@ namespace UnityEngine
             {
                 Step(r);
             }
-            foreach (Routine r in invokes.ToList().Where(r => r.resume <= Time.time && !r.owner.destroyed))
+            foreach (Routine r in invokes.ToList().Where(r => r.resume <= Time.time))
             {
                 invokes.Remove(r);
                 Call(r.owner, r.method);
