@@ -144,7 +144,7 @@ public class GameManager : MonoBehaviour
                 {
                     Player.transform.position = spawnPoint[7].transform.position;
                     Player.transform.rotation = spawnPoint[7].transform.rotation;
-                    StartCoroutine(ActivateLevel(9));
+                    StartCoroutine(ActivateLevel(7));
                     break;
                 }
             case 12:

@@ -1,3 +1,4 @@
+using System;
 using GoogleMobileAds.Api;
 
 /// <summary>
@@ -8,6 +9,12 @@ public class GoogleMobileAdsScript
 {
     private static GoogleMobileAdsScript instance;
     private InterstitialAd interstitial;
+    private Action onRewarded;
+
+    private GoogleMobileAdsScript()
+    {
+        RewardBasedVideoAd.Instance.OnAdRewarded += (sender, args) => onRewarded();
+    }
 
     public static GoogleMobileAdsScript Instance
     {
@@ -40,11 +47,18 @@ public class GoogleMobileAdsScript
         RewardBasedVideoAd.Instance.LoadAd(new AdRequest());
     }
 
-    public void ShowRewardBasedVideo()
+    /// <summary>
+    /// Shows a loaded video and returns true; rewarded runs only when the viewer has watched it to
+    /// the end. Returns false when no video is loaded.
+    /// </summary>
+    public bool ShowRewardBasedVideo(Action rewarded)
     {
         if (RewardBasedVideoAd.Instance.IsLoaded())
         {
+            onRewarded = rewarded;
             RewardBasedVideoAd.Instance.Show();
+            return true;
         }
+        return false;
     }
 }

@@ -68,6 +68,7 @@ public class MenuManager : MonoBehaviour
         {
             GameObject.Find("Music").GetComponent<AudioSource>().mute = false;
         }
+        GetComponent<AudioSource>().mute = PlayerPrefs.GetString("sound", "1") == "0";
 
         GoogleMobileAdsScript.Instance.RequestInterstitial();
     }
@@ -180,6 +181,7 @@ public class MenuManager : MonoBehaviour
         {
             music.isOn = true;
         }
+        sound.isOn = PlayerPrefs.GetString("sound", "1") != "0";
     }
 
  

@@ -293,7 +293,7 @@ public class StoreManagement : MonoBehaviour {
 	
 	public void WatchRewardedVideo(bool addWarCash) {
 		ButtonClickEffect();
-		// Remembers which currency to award when ShowRewardedAd runs.
+		// Remembers which currency to award when the rewarded video ends.
 		addCash = addWarCash;
 		ShowRewardedAd();
 	}
@@ -306,7 +306,9 @@ public class StoreManagement : MonoBehaviour {
 	
 	public void ShowRewardedAd()
 	{
-		GoogleMobileAdsScript.Instance.ShowRewardBasedVideo();
+		if (!GoogleMobileAdsScript.Instance.ShowRewardBasedVideo(GrantReward)) {
+			videoNotAvailablePanel.SetActive(true);
+		}
 
 		// Requests the next video right away so another one is ready later.
 		GoogleMobileAdsScript.Instance.RequestRewardBasedVideo();
@@ -316,11 +318,13 @@ public class StoreManagement : MonoBehaviour {
 		PlayerPrefs.SetInt("Coins",PlayerPrefs.GetInt("Coins",0)+1000);
 
 
-		// The reward is granted as soon as show is called, without waiting for the ad to finish.
-		if (addCash) {
-			AddCash(100);
-		} else {
-			AddGold(50);
+		// The reward is granted only once the video has been watched to the end.
+		void GrantReward() {
+			if (addCash) {
+				AddCash(100);
+			} else {
+				AddGold(50);
+			}
 		}
 		
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -23,6 +24,7 @@ public class GameTests
         Engine.Reset();
         StoreManagement.activeWeaponOnStart = 0;
         LevelLoadFade.LevelComplete = false;
+        InterstitialAd.noFill = RewardBasedVideoAd.closedEarly = false;
         Console.SetOut(output);
     }
 
@@ -214,7 +216,7 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(11, 800, "Level10")]
+    [InlineData(11, 800, "Level8")]
     [InlineData(12, 300, "Level3")]
     [InlineData(13, 700, "Level7")]
     [InlineData(14, 900, "Level9")]
@@ -410,6 +412,12 @@ public class GameTests
         Assert.True(Active("MoreGamesPanel") && !Active("FreeCashPanel"));
         Do("StoreManagement.CancelButton");
         Assert.False(Active("MoreGamesPanel"));
+
+        RewardBasedVideoAd.closedEarly = InterstitialAd.noFill = true;
+        Do("StoreManagement.WatchRewardedVideo true", "StoreManagement.WatchRewardedVideo true");
+        Assert.Equal(3, Printed("[ads] RewardBasedVideoAd shown"));
+        Assert.Equal("100", Label("WarCash"));
+        Assert.True(Active("VideoNotAvailablePanel"));
     }
 
     [Fact]
