@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
 
     private int firstAidStock;
     private int totalEnemies;
-    private int n;
+    private int startLevel;
 
     private Text enemyCountTxt;
 
@@ -66,9 +66,9 @@ public class GameManager : MonoBehaviour
         // Defaults to 1 when no level was picked. Levels 11 to 15 reuse existing spawn points and
         // level objects. Any value outside 1 to 15 matches no case: the player is not moved, no
         // level is activated and totalEnemies stays 0.
-        n = PlayerPrefs.GetInt("StartCommandoLevel", 1);
+        startLevel = PlayerPrefs.GetInt("StartCommandoLevel", 1);
 
-        switch (n)
+        switch (startLevel)
         {
             case 1:
                 {
@@ -191,10 +191,10 @@ public class GameManager : MonoBehaviour
     /// inactive objects. If the level holds no NPCAttack, the total is 0 and EnemyCount ends the
     /// level at once.
     /// </summary>
-    IEnumerator ActivateLevel(int n)
+    IEnumerator ActivateLevel(int index)
     {
         yield return new WaitForSeconds(0.5f);
-        level[n].SetActive(true);
+        level[index].SetActive(true);
         totalEnemies = FindObjectsOfType<NPCAttack>().Length;
         EnemyCount();
     }

@@ -9,17 +9,17 @@ using UnityEngine.SceneManagement;
 public class LevelIconController : MonoBehaviour
 {
     public int level;
-    int n;
+    int unlockedLevels;
     // Use this for initialization
     void Start()
     {
-         n = PlayerPrefs.GetInt("CommandoLevelCompleted", 1);
+         unlockedLevels = PlayerPrefs.GetInt("CommandoLevelCompleted", 1);
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (level <= n)
+        if (level <= unlockedLevels)
         {
             GetComponent<Button>().enabled = true;
             if (transform.childCount > 0)

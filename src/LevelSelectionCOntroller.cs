@@ -22,10 +22,10 @@ public class LevelSelectionCOntroller : MonoBehaviour
     /// Stores the level that GameManager.Awake maps to a spawn point. No scene is loaded here. This
     /// only activates the loading object and its child 1.
     /// </summary>
-    public void StartLevel(int n)
+    public void StartLevel(int level)
     {
         GetComponent<AudioSource>().Play();
-        PlayerPrefs.SetInt("StartCommandoLevel", n);
+        PlayerPrefs.SetInt("StartCommandoLevel", level);
         loading.SetActive(true);
         loading.transform.GetChild(1).gameObject.SetActive(true);
         
