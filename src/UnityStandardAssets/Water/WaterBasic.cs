@@ -25,13 +25,13 @@ namespace UnityStandardAssets.Water
                 return;
             }
 
-            var v = material.GetVector("WaveSpeed");
-            var scale = material.GetFloat("_WaveScale");
+            var waveSpeed = material.GetVector("WaveSpeed");
+            var waveScale = material.GetFloat("_WaveScale");
 
             // Divides by 20 to slow the motion: at t = 40 s the time factor is 2.
             var t = (Time.time/20.0f);
 
-            Vector4 offset4 = v * (t * scale);
+            Vector4 offset4 = waveSpeed * (t * waveScale);
             // Wraps each offset into [0,1) so values stay small as time grows, e.g. 2.3 becomes
             // 0.3.
             Vector4 offsetClamped = new Vector4(Mathf.Repeat(offset4.x, 1.0f), Mathf.Repeat(offset4.y, 1.0f), Mathf.Repeat(offset4.z, 1.0f), Mathf.Repeat(offset4.w, 1.0f));
